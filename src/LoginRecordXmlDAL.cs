@@ -138,7 +138,7 @@ namespace Solredex.CC.XmlHelper
             {
                 var xDoc = LoadDocument();
                 var EnumFdLinkResult = from fdlink in xDoc.Descendants("Item")
-                                       where fdlink.Element("Key").Value == Key
+                                       where fdlink.Element("UserAccount").Value == Key
                                        select new LoginRecordXmlModel()
                                        {
                                            ID = Convert.ToInt32(fdlink.Element("ID").Value),
