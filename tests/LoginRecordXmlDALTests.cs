@@ -59,8 +59,9 @@ namespace Solredex.CC.XmlHelper.Tests
             Assert.Equal("pw-bob02", second.PassWord);
             Assert.Equal(1, second.LoginStatus);
             Assert.Equal("http://localhost/bob02.png", second.ImageUrl);
-            Assert.Equal(new[] { 1, 2 }, dal.GetModel().Select(m => m.ID));
-            Assert.Equal(new[] { "alice01", "bob02" }, dal.GetModel().Select(m => m.UserAccount));
+            var all = dal.GetModel();
+            Assert.Equal(new[] { 1, 2 }, all.Select(m => m.ID));
+            Assert.Equal(new[] { "alice01", "bob02" }, all.Select(m => m.UserAccount));
             Assert.Equal(3, dal.GetNextId());
         }
 
