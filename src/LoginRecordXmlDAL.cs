@@ -219,11 +219,11 @@ namespace Solredex.CC.XmlHelper
                                        select fdlink;
                 foreach (var ele in EnumFdLinkResult)
                 {
-                    ele.SetElementValue("UserAccount", model.UserAccount);
-                    ele.SetElementValue("UserName", model.UserName);
-                    ele.SetElementValue("PassWord", model.PassWord);
+                    ele.SetElementValue("UserAccount", model.UserAccount ?? "");
+                    ele.SetElementValue("UserName", model.UserName ?? "");
+                    ele.SetElementValue("PassWord", model.PassWord ?? "");
                     ele.SetElementValue("LoginStatus", model.LoginStatus);
-                    ele.SetElementValue("ImageUrl", model.ImageUrl);
+                    ele.SetElementValue("ImageUrl", model.ImageUrl ?? "");
                 }
                 xDoc.Save(strXmlFile);
                 return true;

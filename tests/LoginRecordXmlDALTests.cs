@@ -95,6 +95,9 @@ namespace Solredex.CC.XmlHelper.Tests
             Assert.Equal(0, first.LoginStatus);
             Assert.Equal("http://localhost/new.png", first.ImageUrl);
             Assert.Equal("Bob", dal.GetModel(2).UserName);
+            changed.ImageUrl = null;
+            Assert.True(dal.Update(changed));
+            Assert.Equal("", dal.GetModel(1).ImageUrl);
         }
 
         [Fact]
