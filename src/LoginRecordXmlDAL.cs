@@ -49,7 +49,7 @@ namespace Solredex.CC.XmlHelper
 
                 writer.Close();
             }
-            catch (Exception ex)
+            catch
             {
             }
         }
@@ -121,7 +121,7 @@ namespace Solredex.CC.XmlHelper
                                        };
                 return EnumFdLinkResult.ToList()[0];
             }
-            catch(Exception e)
+            catch
             {
                 return null;
             }
@@ -150,7 +150,7 @@ namespace Solredex.CC.XmlHelper
                                        };
                 return EnumFdLinkResult.ToList()[0];
             }
-            catch (Exception e)
+            catch
             {
                 return null;
             }
@@ -177,7 +177,7 @@ namespace Solredex.CC.XmlHelper
                                        };
                 return EnumFdLinkResult.ToList();
             }
-            catch (Exception e)
+            catch
             {
                 return null;
             }
