@@ -108,18 +108,18 @@ namespace Solredex.CC.XmlHelper
             try
             {
                 var xDoc = LoadDocument();
-                var EnumFdLinkResult = from fdlink in xDoc.Descendants("Item")
-                                       where fdlink.Element("ID").Value == Id.ToString()
+                var records = from item in xDoc.Descendants("Item")
+                                       where item.Element("ID").Value == Id.ToString()
                                        select new LoginRecordXmlModel()
                                        {
-                                           ID = Convert.ToInt32(fdlink.Element("ID").Value),
-                                           UserAccount = fdlink.Element("UserAccount").Value,
-                                           UserName = fdlink.Element("UserName").Value,
-                                           PassWord = fdlink.Element("PassWord").Value,
-                                           LoginStatus = Convert.ToInt32( fdlink.Element("LoginStatus").Value ),
-                                           ImageUrl = fdlink.Element("ImageUrl").Value
+                                           ID = Convert.ToInt32(item.Element("ID").Value),
+                                           UserAccount = item.Element("UserAccount").Value,
+                                           UserName = item.Element("UserName").Value,
+                                           PassWord = item.Element("PassWord").Value,
+                                           LoginStatus = Convert.ToInt32( item.Element("LoginStatus").Value ),
+                                           ImageUrl = item.Element("ImageUrl").Value
                                        };
-                return EnumFdLinkResult.ToList()[0];
+                return records.ToList()[0];
             }
             catch
             {
@@ -137,18 +137,18 @@ namespace Solredex.CC.XmlHelper
             try
             {
                 var xDoc = LoadDocument();
-                var EnumFdLinkResult = from fdlink in xDoc.Descendants("Item")
-                                       where fdlink.Element("UserAccount").Value == Key
+                var records = from item in xDoc.Descendants("Item")
+                                       where item.Element("UserAccount").Value == Key
                                        select new LoginRecordXmlModel()
                                        {
-                                           ID = Convert.ToInt32(fdlink.Element("ID").Value),
-                                           UserAccount = fdlink.Element("UserAccount").Value,
-                                           UserName = fdlink.Element("UserName").Value,
-                                           PassWord = fdlink.Element("PassWord").Value,
-                                           LoginStatus = Convert.ToInt32(fdlink.Element("LoginStatus").Value),
-                                           ImageUrl = fdlink.Element("ImageUrl").Value
+                                           ID = Convert.ToInt32(item.Element("ID").Value),
+                                           UserAccount = item.Element("UserAccount").Value,
+                                           UserName = item.Element("UserName").Value,
+                                           PassWord = item.Element("PassWord").Value,
+                                           LoginStatus = Convert.ToInt32(item.Element("LoginStatus").Value),
+                                           ImageUrl = item.Element("ImageUrl").Value
                                        };
-                return EnumFdLinkResult.ToList()[0];
+                return records.ToList()[0];
             }
             catch
             {
@@ -165,17 +165,17 @@ namespace Solredex.CC.XmlHelper
             try
             {
                 var xDoc = LoadDocument();
-                var EnumFdLinkResult = from fdlink in xDoc.Descendants("Item")
+                var records = from item in xDoc.Descendants("Item")
                                        select new LoginRecordXmlModel()
                                        {
-                                           ID = Convert.ToInt32(fdlink.Element("ID").Value),
-                                           UserAccount = fdlink.Element("UserAccount").Value,
-                                           UserName = fdlink.Element("UserName").Value,
-                                           PassWord = fdlink.Element("PassWord").Value,
-                                           LoginStatus = Convert.ToInt32(fdlink.Element("LoginStatus").Value),
-                                           ImageUrl = fdlink.Element("ImageUrl").Value
+                                           ID = Convert.ToInt32(item.Element("ID").Value),
+                                           UserAccount = item.Element("UserAccount").Value,
+                                           UserName = item.Element("UserName").Value,
+                                           PassWord = item.Element("PassWord").Value,
+                                           LoginStatus = Convert.ToInt32(item.Element("LoginStatus").Value),
+                                           ImageUrl = item.Element("ImageUrl").Value
                                        };
-                return EnumFdLinkResult.ToList();
+                return records.ToList();
             }
             catch
             {
@@ -194,7 +194,7 @@ namespace Solredex.CC.XmlHelper
             try
             {
                 var xDoc = LoadDocument();
-                xDoc.Descendants("Item").Where(fdlink => fdlink.Element("ID").Value == Id.ToString()).Remove();
+                xDoc.Descendants("Item").Where(item => item.Element("ID").Value == Id.ToString()).Remove();
                 xDoc.Save(strXmlFile);
                 return true;
             }
@@ -214,10 +214,10 @@ namespace Solredex.CC.XmlHelper
             try
             {
                 var xDoc = LoadDocument();
-                var EnumFdLinkResult = from fdlink in xDoc.Descendants("Item")
-                                       where fdlink.Element("ID").Value == model.ID.ToString()
-                                       select fdlink;
-                foreach (var ele in EnumFdLinkResult)
+                var records = from item in xDoc.Descendants("Item")
+                                       where item.Element("ID").Value == model.ID.ToString()
+                                       select item;
+                foreach (var ele in records)
                 {
                     ele.SetElementValue("UserAccount", model.UserAccount ?? "");
                     ele.SetElementValue("UserName", model.UserName ?? "");
@@ -243,7 +243,7 @@ namespace Solredex.CC.XmlHelper
             try
             {
                 var xDoc = LoadDocument();
-                int id = xDoc.Descendants("Item").Select(fdlink => Convert.ToInt32(fdlink.Element("ID").Value)).Max();// 此处就是获得了该标签的最大ID值
+                int id = xDoc.Descendants("Item").Select(item => Convert.ToInt32(item.Element("ID").Value)).Max();// 此处就是获得了该标签的最大ID值
                 return (id + 1);
             }
             catch
